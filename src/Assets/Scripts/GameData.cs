@@ -1,0 +1,57 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+[CreateAssetMenu]
+public class GameData : ScriptableObject {
+
+	public int LevelNo;
+	public int trackNo;
+	
+	public int currBike;
+	
+	//game setup
+	
+	public string selectedBike;
+	public string gameMode;
+	
+	public string playerName;
+	public string city;
+	public string country;
+	
+	public int OpponentCount;
+	public int lapsCount;
+
+	public int StageNo;
+
+	public int PLapses;
+	
+	//Enemy Bikes
+	
+	public int ELapses_Bike1;
+	
+	public int ELapses_Bike2;
+	
+	public int ELapses_Bike3;
+	
+	public int ELapses_Bike4;
+	
+	public int ELapses_Bike5;
+	
+	public int ELapses_Bike6;
+	
+	public int ELapses_Bike7;
+	
+	public int ELapses_Bike8;
+
+	public int ELapses_Jeep1;
+
+	public int ELapses_Jeep2;
+
+	public int ELapses_Heli1;
+
+	public int ELapses_Heli2;
+	
+	public List <string> LostBikes = new List <string>();
+
+
+}

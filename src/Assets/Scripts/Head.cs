@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class Head : MonoBehaviour {
+	
+	
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	void OnCollisionEnter(Collision col)
+	{
+
+	}
+
+	void OnTriggerEnter(Collider coll)
+	{
+		print ("Triggered with: " + coll.transform.name);
+
+		if (coll.gameObject.tag == "fail") 
+		{
+			RallyGameManager.isFail = true;
+		}
+	}
+}
