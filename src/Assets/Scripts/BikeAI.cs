@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 
-public class BikeAI : MonoBehaviour {
+public class BikeAI : Tracker {
 	private Image healthBar;
     private GameObject GameManager;
 	[HideInInspector]
@@ -19,7 +19,6 @@ public class BikeAI : MonoBehaviour {
 	public GameObject[] Waypoints2_Stage4;
     
 	public float distance;
-	public int counter;
 	public int TempPoints;
     private RaycastHit hit;
 	public GameObject E_Icon;

@@ -3,7 +3,7 @@ using System.Collections;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-public class DirectionIndicator : MonoBehaviour {
+public class DirectionIndicator : Tracker {
 
 	Color orgColor;
 	float alpha;
@@ -18,7 +18,6 @@ public class DirectionIndicator : MonoBehaviour {
 	public static float distance;
 
 
-    public float counter;
 
     public static int TempPoints;
 

@@ -3,7 +3,7 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 
-public class HeliAI : MonoBehaviour 
+public class HeliAI : Tracker 
 {
 	[HideInInspector]
 	public int health;
@@ -15,7 +15,6 @@ public class HeliAI : MonoBehaviour
 	private float distance;
 	private int TempPoints;
 
-	public float counter;
 
 	public VehicleType _heliType;
 

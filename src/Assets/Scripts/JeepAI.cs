@@ -3,7 +3,7 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 
-public class JeepAI : MonoBehaviour {
+public class JeepAI : Tracker {
 	
 	private Image healthBar;
 	private float jeepMove;
@@ -12,7 +12,6 @@ public class JeepAI : MonoBehaviour {
 
 	//Racing Pos Check
 
-	public float counter;
 
     private int TempPoints;
 
