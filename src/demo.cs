@@ -567,6 +567,9 @@ if (levelNo > 1)
 
                   case "profileComplete":
                  {
+                     _gameData.playerName = _playerProfile.name.text;
+                     _gameData.country = _playerProfile.country.text;
+                     _gameData.city = _playerProfile.city.text;
                      if (_gameData.playerName.Length>1 && _gameData.country.Length>1 && _gameData.city.Length>1)
                      {
                          _playerProfile.ProfileMenu.SetActive(false);

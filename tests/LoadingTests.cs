@@ -3,27 +3,53 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 public class LoadingTests
 {
     [Fact]
-    public void LoadingScreenFillsItsBarAndOpensTheMenuAfterFiveSeconds()
+    public void FirstSceneKeepsTheScreenAwakeShowsTheBannerFillsItsBarAndOpensTheMenu()
     {
-        Host.Reset();
-        Image bar = null;
-        Host.AddScene(0, "loading", () =>
-        {
-            bar = new GameObject("LoadingImg").AddComponent<Image>();
-            new GameObject("Loading").AddComponent<LoadingBikeRace>().LoadingImg = bar;
-        });
-        Host.AddScene(1, "menu", () => { });
-        Host.Open(0);
-
-        Host.Wait(2.5f);
-        Assert.InRange(bar.fillAmount, 0.45f, 0.55f);
+        Play.New();
+        Play.Open(0);
+        Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
+        Assert.True(Play.Said("Ads: banner at top"));
+        Play.Run("wait 2.5");
+        Assert.InRange(Play.Get<Image>("LoadingImg").fillAmount, 0.45f, 0.55f);
         Assert.Equal(0, Host.Scene);
-        Host.Wait(2.6f);
+        Play.Run("wait 2.6");
         Assert.Equal(1, Host.Scene);
+    }
+
+    [Fact]
+    public void NoBannerWhenAdsAreTurnedOff()
+    {
+        Play.New();
+        PlayerPrefs.SetString("adsShow", "false");
+        Play.Open(0);
+        Assert.False(Play.Said("Ads:"));
+    }
+
+    [Fact]
+    public void LoadingSceneFillsItsBarInTenSecondsAndOpensTheMenu()
+    {
+        Play.New();
+        Play.Open(4);
+        Play.Run("wait 5");
+        Assert.InRange(Play.Get<Image>("LoadingImg").fillAmount, 0.45f, 0.55f);
+        Play.Run("wait 5.2");
+        Assert.Equal(1, Host.Scene);
+    }
+
+    [Fact]
+    public void LevelFadeFadesToBlackOverFourSecondsAndReloadsItsScene()
+    {
+        Play.New();
+        Play.Open(5);
+        var fade = Play.Get<GUITexture>("LevelFade");
+        Play.Run("wait 2");
+        Assert.InRange(fade.color.a, 0.45f, 0.55f);
+        Play.Run("wait 2.1");
+        Assert.Equal(5, Host.Scene);
+        Assert.NotSame(fade, Play.Get<GUITexture>("LevelFade"));
+        Assert.True(Play.Get<GUITexture>("LevelFade").color.a < 0.1f);
     }
 }

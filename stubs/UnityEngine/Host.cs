@@ -14,6 +14,8 @@ namespace StandIn
         public static int Scene { get { return World.sceneIndex; } }
         public static IEnumerable<GameObject> Objects { get { return World.Objects(); } }
 
+        public static IEnumerable<Component> Components(GameObject go) { return go.components; }
+
         public static void AddScene(int index, string name, Action build) { World.scenes[index] = (name, build); }
 
         // A prefab or asset that Resources.Load hands out; a GameObject leaves the scene for it.

@@ -50,7 +50,7 @@ namespace UnityEngine.SceneManagement
 
         public static Scene GetActiveScene()
         {
-            return new Scene { buildIndex = World.sceneIndex, name = World.scenes[World.sceneIndex].name };
+            return new Scene { buildIndex = World.sceneIndex, name = World.scenes.TryGetValue(World.sceneIndex, out var scene) ? scene.name : "" };
         }
     }
 }

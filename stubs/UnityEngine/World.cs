@@ -203,7 +203,7 @@ namespace UnityEngine
             Physics.touching.Clear();
             sceneIndex = index;
             building = true;
-            try { scenes[index].build(); }
+            try { if (scenes.TryGetValue(index, out var scene)) scene.build(); else Debug.Log("no scene " + index + " in this build"); }
             finally { building = false; }
             foreach (var root in roots.ToList()) Sync(root);
         }

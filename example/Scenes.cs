@@ -1,0 +1,90 @@
+// The scenes, built in code as Unity would load them from the scene files (which are not here).
+// Art and sound are blank placeholders named after the field that holds them.
+using System.Linq;
+using StandIn;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Scenes
+{
+    // The one GameData asset that every scene and Resources.Load("GameData") share.
+    public static GameData Data { get; private set; }
+
+    public static void Register()
+    {
+        Host.Reset();
+        Data = ScriptableObject.CreateInstance<GameData>();
+        Host.AddResource("GameData", Data);
+        Host.AddScene(0, "loading", LoadingBikeRaceScene);
+        Host.AddScene(1, "menu", MenuScene);
+        Host.AddScene(4, "Loading", LoadingScene);
+        Host.AddScene(5, "LevelFade", () => new GameObject("LevelFade").AddComponent<LevelFade>());
+    }
+
+    static void LoadingBikeRaceScene()
+    {
+        var loading = new GameObject("LoadingBikeRace").AddComponent<LoadingBikeRace>();
+        Fields.Fill(loading);
+    }
+
+    static void LoadingScene()
+    {
+        var loading = new GameObject("Loading").AddComponent<Loading>();
+        Fields.Fill(loading);
+        loading.LoadingImg.fillAmount = 0f;
+    }
+
+    static void MenuScene()
+    {
+        var go = new GameObject("Menu");
+        go.AddComponent<AudioSource>();
+        var menu = go.AddComponent<Menu>();
+        menu._gameData = Data;
+        Fields.Fill(menu);
+        foreach (var button in menu._menu.Levels.Concat(menu._trackSelection.opponentImgs).Append(menu.SoundBtn).Append(menu.MusicBtn))
+            button.AddComponent<Image>();
+        menu._garage.Bike.AddComponent<Renderer>();
+        menu._menu.horizontalScrollbar.AddComponent<Scrollbar>();
+        Under(menu._menu.Bike, menu._garage.Bike);
+        Under(menu._menu.levelSelection, menu._menu.Levels);
+        Under(menu._menu.SettingsPanel, menu.SoundBtn, menu.MusicBtn);
+        menu.MainMenu.SetActive(true);
+        menu._menu.Background.SetActive(true);
+        menu._playerProfile.ProfileMenu.SetActive(true);
+
+        var bike = new GameObject("LiveMenuBike");
+        bike.transform.position = new Vector3(30f, 0f, 0f);
+        var rider = new GameObject("Rider");
+        rider.transform.parent = bike.transform;
+        rider.AddComponent<Animation>();
+        var liveBike = bike.AddComponent<LiveMenuBike>();
+        liveBike.waypoints = new[] { new Vector3(30f, 0f, 20f), new Vector3(50f, 0f, 20f), new Vector3(50f, 0f, 0f), new Vector3(30f, 0f, 0f) }
+            .Select((p, i) => Point("MenuBikePoint" + i, p)).ToArray();
+
+        var cam = new GameObject("LiveCam");
+        cam.transform.position = new Vector3(30f, 3f, -10f);
+        cam.AddComponent<LiveCam>().Bike = bike;
+
+        new GameObject("InputController").AddComponent<InputController>().Bike = menu._garage.Bike;
+
+        var patches = Enumerable.Range(1, 3).Select(i => new GameObject("MapPatch" + i)).ToArray();
+        foreach (var patch in patches) patch.AddComponent<MapResponse>().Patches = patches;
+    }
+
+    // Children that show while their panel is on.
+    static void Under(GameObject panel, params GameObject[] children)
+    {
+        foreach (var child in children)
+        {
+            child.transform.parent = panel.transform;
+            child.SetActive(true);
+        }
+    }
+
+    static GameObject Point(string name, Vector3 position)
+    {
+        var point = new GameObject(name);
+        point.transform.position = position;
+        return point;
+    }
+}
