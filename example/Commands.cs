@@ -23,6 +23,7 @@ public static class Commands
                 break;
             case "type": Find(words[1]).GetComponent<InputField>().text = rest(2); break;
             case "swipe": Swipe(words[1]); break;
+            case "ride": Ride(float.Parse(words[1])); break;
             case "load": Host.Open(int.Parse(words[1])); break;
             case "show": Fields.Show(); break;
             default: Console.WriteLine("unknown command: " + words[0]); break;
@@ -49,6 +50,22 @@ public static class Commands
             return;
         }
         Console.WriteLine("no " + methodName + " on " + target.name);
+    }
+
+    // The rider holds the throttle and steers toward the next point of the road.
+    static void Ride(float seconds)
+    {
+        var camera = Host.Objects.Select(o => o.GetComponent<BikeCamera>()).First(c => c != null);
+        var bike = camera.target;
+        var road = bike.GetComponent<DirectionIndicator>();
+        camera.BikeAccelForward(1f);
+        for (int i = 0, scene = Host.Scene; i < (int)Math.Round(seconds / Host.FrameTime) && Host.Scene == scene && !Host.QuitRequested; i++)
+        {
+            var ahead = road.waypoints[DirectionIndicator.currPos].position - bike.position;
+            bike.forward = new Vector3(ahead.x, 0f, ahead.z);
+            Host.Frame(Host.FrameTime);
+        }
+        if (camera != null) camera.BikeAccelForward(0f);
     }
 
     // A finger across the screen: down in the middle, moved, and up 300 pixels away.

@@ -14,11 +14,33 @@ public static class Scenes
     {
         Host.Reset();
         Data = ScriptableObject.CreateInstance<GameData>();
+        Data.LevelNo = 1;
         Host.AddResource("GameData", Data);
         Host.AddScene(0, "loading", LoadingBikeRaceScene);
         Host.AddScene(1, "menu", MenuScene);
+        Host.AddScene(2, "race", RaceScene.Build);
+        foreach (var clip in new[] { "blast", "Player Death Sound", "ExplosionSound", "Bullet hitting metal", "Machine Gun Sound" })
+            Host.AddResource(clip, new AudioClip { name = clip });
+        Prefab("Explosion");
+        Prefab("MetalImpact");
+        Prefab("Bullet", typeof(BoxCollider), typeof(BulletBehaviour), typeof(Rigidbody)).GetComponent<BoxCollider>().size = new Vector3(0.3f, 0.3f, 0.3f);
+        var missile = Prefab("Hellfire_Missile", typeof(BoxCollider), typeof(Rigidbody), typeof(AudioSource), typeof(ConstantForce), typeof(MissileBehaviour)).GetComponent<MissileBehaviour>();
+        missile.speed = 25f;
+        missile.turnSpeed = 5f;
+        var rocket = Prefab("Rocket1Mobile", typeof(BoxCollider), typeof(Rigidbody), typeof(AudioSource), typeof(MissileBehaviour));
+        rocket.GetComponent<BoxCollider>().isTrigger = true;
+        RaceScene.Child(rocket, "Explosion", Vector3.zero).SetActive(false);
         Host.AddScene(4, "Loading", LoadingScene);
         Host.AddScene(5, "LevelFade", () => new GameObject("LevelFade").AddComponent<LevelFade>());
+    }
+
+    // A prefab: out of the scene before its components are added, so that none of them wakes.
+    static GameObject Prefab(string name, params System.Type[] components)
+    {
+        var prefab = new GameObject(name);
+        Host.AddResource(name, prefab);
+        foreach (var type in components) prefab.AddComponent(type);
+        return prefab;
     }
 
     static void LoadingBikeRaceScene()

@@ -28,6 +28,13 @@ static class Play
         foreach (var command in commands) Commands.Execute(command);
     }
 
+    // Runs frames until the condition holds, for at most that many seconds of game time.
+    public static bool Until(Func<bool> condition, float seconds)
+    {
+        for (int i = 0; i < seconds / Host.FrameTime && !condition(); i++) Host.Frame(Host.FrameTime);
+        return condition();
+    }
+
     public static GameObject Find(string name) { return Commands.Find(name); }
 
     public static T Get<T>(string name) { return Find(name).GetComponent<T>(); }
