@@ -55,7 +55,12 @@ public static class Commands
     // The rider holds the throttle and steers toward the next point of the road.
     static void Ride(float seconds)
     {
-        var camera = Host.Objects.Select(o => o.GetComponent<BikeCamera>()).First(c => c != null);
+        var camera = Host.Objects.Select(o => o.GetComponent<BikeCamera>()).FirstOrDefault(c => c != null);
+        if (camera == null)
+        {
+            Console.WriteLine("no bike to ride here");
+            return;
+        }
         var bike = camera.target;
         var road = bike.GetComponent<DirectionIndicator>();
         camera.BikeAccelForward(1f);

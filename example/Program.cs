@@ -12,7 +12,8 @@ public static class Program
         string line;
         while (!Host.QuitRequested && (line = Console.ReadLine()) != null && line.Trim() != "quit")
         {
-            Commands.Execute(line);
+            try { Commands.Execute(line); }
+            catch (Exception e) { Console.WriteLine("cannot do \"" + line + "\": " + e.Message); }
         }
     }
 }

@@ -148,7 +148,7 @@ public static class RaceScene
             }
             if (c < corners.Length - 1)
             {
-                var bend = Body(Vector3.Cross(heading, nextHeading).y > 0f ? "R_turn" : "L_turn", corners[c], new Vector3(10f, 4f, 10f));
+                var bend = Body(Vector3.Cross(heading, nextHeading).y > 0f ? "R_turn" : "L_turn", corners[c], new Vector3(20f, 4f, 20f));
                 bend.tag = bend.name;
                 bend.GetComponent<BoxCollider>().isTrigger = true;
                 bend.transform.parent = track.transform;

@@ -32,7 +32,7 @@ public class RaceTests
 
     static bool Bend(GameObject bike, string tag)
     {
-        return Host.Objects.Any(o => o.tag == tag && o.activeInHierarchy && Vector3.Distance(o.transform.position, bike.transform.position) < 8f);
+        return Host.Objects.Any(o => o.tag == tag && o.activeInHierarchy && Vector3.Distance(o.transform.position, bike.transform.position) < 15f);
     }
 
     [Fact]
@@ -186,5 +186,151 @@ public class RaceTests
         Assert.False(RallyGameManager.isFail);
         Play.Run("ride 0.3");
         Assert.True(RallyGameManager.isFail);
+    }
+
+    [Fact]
+    public void MachineGunBulletsTakeTwentyFiveFromAJeepAndTheLastEnemyGoneCompletesTheRace()
+    {
+        var rally = Race(1);
+        var jeep = rally.enemyJeeps[0];
+        jeep.transform.position = new Vector3(0f, 0f, 15f);
+        Gui("machineGunShootingPressed");
+        Assert.True(Play.Until(() => jeep.GetComponent<JeepAI>().health == 75, 1f));
+        Assert.True(Play.Until(() => !jeep.activeSelf, 2f));
+        Gui("machineGunShootingUnPressed");
+        Assert.Equal("0", rally._dataContainer.jeepCounterText.text);
+        Assert.Equal(new[] { "PlayerBike" }, rally.EnemyList.Select(e => e.name));
+        Play.Run("wait 2.9");
+        Assert.False(rally._dataContainer.complete.activeSelf);
+        Play.Run("wait 0.2");
+        Assert.True(rally._dataContainer.complete.activeSelf);
+        Assert.Equal(10000, PlayerPrefs.GetInt("score"));
+        Assert.Equal(2, PlayerPrefs.GetInt("Levels"));
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Contains("waving_hand", Host.Playing(rally.Player.GetComponent<Animation>()));
+    }
+
+    [Fact]
+    public void MachineGunBulletsTakeFiftyFromABike()
+    {
+        var rally = Race(3);
+        Play.Run("wait 5");
+        var bike = Play.Find("Bike_1");
+        PlayerBike.transform.position = bike.transform.position - new Vector3(0f, 0f, 10f);
+        Gui("machineGunShootingPressed");
+        Assert.True(Play.Until(() => bike.GetComponent<BikeAI>().health == 50, 1f));
+        Assert.True(Play.Until(() => !bike.activeSelf, 1f));
+        Assert.Equal("0", rally._dataContainer.bikeCounterText.text);
+    }
+
+    [Fact]
+    public void RocketsAreSpentOneALaunchAndTakeFiftyFromAHelicopterTheyMeet()
+    {
+        var rally = Race(2);
+        var heli = rally.enemyHeli[0];
+        heli.transform.position = new Vector3(0f, 8.2f, 25f);
+        Gui("missileLaunch");
+        Assert.Equal("9", rally.rocketCount.text);
+        Assert.True(Play.Until(() => heli.GetComponent<HeliAI>().health == 50, 1.5f));
+        Gui("missileLaunch");
+        Assert.True(Play.Until(() => !heli.activeSelf, 1.5f));
+        Assert.Equal(8, rally.rocketCounter);
+        Assert.Equal("0", rally._dataContainer.heliCounterText.text);
+    }
+
+    [Fact]
+    public void StandingsFollowTheRacersCounters()
+    {
+        var rally = Race(3);
+        Play.Run("wait 9");
+        Assert.Equal("Bike_1", rally.EnemyList[0].name);
+        Play.Run("ride 3");
+        Assert.Equal("PlayerBike", rally.EnemyList[0].name);
+    }
+
+    [Fact]
+    public void LapsDoneWithEnemiesLeftFailTheRace()
+    {
+        var rally = Race(1);
+        Assert.True(Play.Until(() => { Play.Run("ride 0.5"); return Scenes.Data.PLapses == 1; }, 25f));
+        Play.Run("wait 3.1");
+        Assert.True(rally._dataContainer.fail.activeSelf);
+        Assert.False(rally._dataContainer.complete.activeSelf);
+        Assert.Equal(0, PlayerPrefs.GetInt("score"));
+    }
+
+    [Fact]
+    public void RocketStoreOpensWhenRocketsRunOutInARocketLevel()
+    {
+        var rally = Race(1);
+        Play.Run("wait 0.5");
+        Assert.False(rally._dataContainer.rocketStore[0].activeSelf);
+
+        rally = Race(2);
+        for (int i = 0; i < 10; i++) Gui("missileLaunch");
+        Play.Run("wait 0.1");
+        Assert.True(rally._dataContainer.rocketStore.All(r => r.activeSelf));
+        Assert.Equal(0f, Time.timeScale);
+        Assert.False(rally.guiControls.activeSelf);
+        Gui("rocketStoreExit");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(rally._dataContainer.rocketStore.All(r => !r.activeSelf));
+    }
+
+    [Fact]
+    public void HealthStoreOpensWhenThePlayerDiesAndItsExitFailsTheRace()
+    {
+        var rally = Race(2);
+        Assert.True(Play.Until(() => rally._dataContainer.healthStore[0].activeSelf, 12f));
+        Assert.True(Rider.health <= 0f);
+        Assert.Equal(0f, Time.timeScale);
+        Gui("healthStoreExit");
+        Assert.False(rally._dataContainer.healthStore[0].activeSelf);
+        Play.Run("wait 3.1");
+        Assert.True(rally._dataContainer.fail.activeSelf);
+    }
+
+    [Fact]
+    public void PauseResumeRestartNextMenuRateAndRewards()
+    {
+        var rally = Race(1);
+        Play.Run("wait 4.6");
+        Gui("pause");
+        Assert.True(rally._dataContainer.pause.activeSelf);
+        Assert.False(rally.guiControls.activeSelf);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(Play.Said("Ads: Heyzap and Unity interstitial"));
+        Gui("resume");
+        Assert.False(rally._dataContainer.pause.activeSelf);
+        Assert.True(rally.guiControls.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
+
+        Gui("restart");
+        Assert.True(rally.LoadingPanel.activeSelf);
+        Play.Run("wait 0.1");
+        Assert.NotSame(rally, Rally);
+        Gui("next");
+        Play.Run("wait 0.1");
+        Assert.Equal((2, 1), (Scenes.Data.LevelNo, Scenes.Data.trackNo));
+
+        Gui("rate us");
+        Assert.True(Play.Said("OpenURL: "));
+        Play.Run("press GameManager RewardType health");
+        Assert.True(Play.Said("Ads: no rewarded video available for health, nothing granted"));
+        Assert.Equal(100f, Rider.health);
+        Gui("menu");
+        Play.Run("wait 0.1");
+        Assert.Equal(0, Host.Scene);
+    }
+
+    [Fact]
+    public void DetectorOnAJeepPrintsThePlayerItSeesToItsRight()
+    {
+        Race(1);
+        Play.Run("wait 0.1");
+        Assert.False(Play.Said("player is:"));
+        PlayerBike.transform.position = new Vector3(13f, 0f, 20f);
+        Play.Run("wait 0.1");
+        Assert.True(Play.Said("player is: PlayerBike"));
     }
 }
