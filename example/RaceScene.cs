@@ -22,26 +22,13 @@ public static class RaceScene
         var rally = manager.AddComponent<RallyGameManager>();
         rally._gameData = Scenes.Data;
 
-        var bike = Body("PlayerBike", new Vector3(0f, 0f, -5f), new Vector3(1f, 1.5f, 2f));
-        bike.tag = "Player";
-        bike.AddComponent<Rigidbody>();
-        bike.AddComponent<Renderer>();
-        bike.AddComponent<BikeControl>();
-        var player = bike.AddComponent<DirectionIndicator>();
-        player._GameData = Scenes.Data;
-        var biker = Child(bike, "Player", Vector3.up);
-        biker.AddComponent<Animation>();
-        biker.AddComponent<Renderer>();
-        var head = Child(bike, "Head", new Vector3(0f, 1.6f, 0f));
-        head.AddComponent<BoxCollider>().isTrigger = true;
-        head.AddComponent<Head>();
+        var bike = PlayerBike();
+        var player = bike.GetComponent<DirectionIndicator>();
+        var biker = bike.transform.GetChild(0).gameObject;
         var gunPoint = new Vector3(0f, 0.5f, 2.5f);
         rally._machineGunData = new RallyGameManager.MachineGunData { bulletSpawn = Child(bike, "BulletSpawn", gunPoint), missileSpawn = Child(bike, "MissileSpawn", gunPoint) };
         rally.Player = biker;
-        rally.MainCam = new GameObject("MainCam");
-        rally.MainCam.AddComponent<BikeCamera>().target = bike.transform;
-        var canvas = new GameObject("Canvas") { tag = "canvas" };
-        Child(Child(canvas, "Control", Vector3.zero), "power", Vector3.zero).AddComponent<Image>();
+        rally.MainCam = Camera("MainCam", bike);
 
         var enemyBikes = Enumerable.Range(1, 8).Select(EnemyBike).ToArray();
         rally.Bikes = new[] { bike }.Concat(enemyBikes).ToArray();
@@ -60,12 +47,7 @@ public static class RaceScene
         for (int t = 0; t < 5; t++)
         {
             lanes[t] = Road(tracks[t], 100f + 20f * t, 40f + 10f * t);
-            typeof(DirectionIndicator).GetField("stage" + t + "Waypoints").SetValue(player, lanes[t][0].Select(p => p.transform).ToArray());
-            foreach (var ai in rally._dataContainer.EnemiesAi)
-            {
-                typeof(BikeAI).GetField("Waypoints1_Stage" + t).SetValue(ai, lanes[t][1]);
-                typeof(BikeAI).GetField("Waypoints2_Stage" + t).SetValue(ai, lanes[t][2]);
-            }
+            Stage(t, lanes[t], player, rally._dataContainer.EnemiesAi);
         }
         rally.enemyJeeps = Jeeps.Select((j, i) => Jeep("Jeep" + i, tracks[j.track], j.type, lanes[j.track][2], j.start)).ToArray();
         rally.enemyJeeps[0].AddComponent<Detector>();
@@ -77,7 +59,45 @@ public static class RaceScene
         rally.Signal.SetActive(true);
     }
 
-    static GameObject EnemyBike(int number)
+    // The player's bike: its rider (child 0) with the animations, the head, and the health bar's canvas.
+    public static GameObject PlayerBike()
+    {
+        var bike = Body("PlayerBike", new Vector3(0f, 0f, -5f), new Vector3(1f, 1.5f, 2f));
+        bike.tag = "Player";
+        bike.AddComponent<Rigidbody>();
+        bike.AddComponent<Renderer>();
+        bike.AddComponent<BikeControl>();
+        bike.AddComponent<DirectionIndicator>()._GameData = Scenes.Data;
+        var biker = Child(bike, "Player", Vector3.up);
+        biker.AddComponent<Animation>();
+        biker.AddComponent<Renderer>();
+        var head = Child(bike, "Head", new Vector3(0f, 1.6f, 0f));
+        head.AddComponent<BoxCollider>().isTrigger = true;
+        head.AddComponent<Head>();
+        var canvas = new GameObject("Canvas") { tag = "canvas" };
+        Child(Child(canvas, "Control", Vector3.zero), "power", Vector3.zero).AddComponent<Image>();
+        return bike;
+    }
+
+    public static GameObject Camera(string name, GameObject bike)
+    {
+        var camera = new GameObject(name);
+        camera.AddComponent<BikeCamera>().target = bike.transform;
+        return camera;
+    }
+
+    // Stage t's road for the player and its two lanes for the enemy bikes.
+    public static void Stage(int t, List<GameObject[]> lanes, DirectionIndicator player, IEnumerable<BikeAI> enemies)
+    {
+        typeof(DirectionIndicator).GetField("stage" + t + "Waypoints").SetValue(player, lanes[0].Select(p => p.transform).ToArray());
+        foreach (var ai in enemies)
+        {
+            typeof(BikeAI).GetField("Waypoints1_Stage" + t).SetValue(ai, lanes[1]);
+            typeof(BikeAI).GetField("Waypoints2_Stage" + t).SetValue(ai, lanes[2]);
+        }
+    }
+
+    public static GameObject EnemyBike(int number)
     {
         var type = (VehicleType)(number - 1);
         bool firstLane = type == VehicleType.Bike_2 || type == VehicleType.Bike_3 || type == VehicleType.Bike_6 || type == VehicleType.Bike_8;
@@ -126,7 +146,7 @@ public static class RaceScene
     }
 
     // An L-shaped loop from the start: road points every 20 m or so, a lane on each side, bends marked.
-    static List<GameObject[]> Road(GameObject track, float length, float width)
+    public static List<GameObject[]> Road(GameObject track, float length, float width)
     {
         var corners = new[] { new Vector3(0f, 0f, length), new Vector3(width, 0f, length), new Vector3(width, 0f, length / 2f), new Vector3(2f * width, 0f, length / 2f), new Vector3(2f * width, 0f, 0f), Vector3.zero };
         var road = new List<GameObject>();

@@ -19,6 +19,7 @@ public static class Scenes
         Host.AddScene(0, "loading", LoadingBikeRaceScene);
         Host.AddScene(1, "menu", MenuScene);
         Host.AddScene(2, "race", RaceScene.Build);
+        Host.AddScene(3, "classic", ClassicScene.Build);
         foreach (var clip in new[] { "blast", "Player Death Sound", "ExplosionSound", "Bullet hitting metal", "Machine Gun Sound" })
             Host.AddResource(clip, new AudioClip { name = clip });
         Prefab("Explosion");
