@@ -80,7 +80,9 @@ namespace UnityEngine
 
         public AndroidJavaObject(string className) { this.className = className; }
 
-        public void Call(string methodName, params object[] args)
+        public void Call(string methodName, params object[] args) { Print(methodName, args); }
+
+        protected void Print(string methodName, object[] args)
         {
             Debug.Log("Android: " + className + "." + methodName + "(" + string.Join(", ", args) + ")");
         }
@@ -92,7 +94,7 @@ namespace UnityEngine
 
         public T CallStatic<T>(string methodName, params object[] args) where T : AndroidJavaObject
         {
-            Debug.Log("Android: " + className + "." + methodName + "(" + string.Join(", ", args) + ")");
+            Print(methodName, args);
             return (T)new AndroidJavaObject(className);
         }
     }
