@@ -41,6 +41,7 @@ public static class RaceScene
         };
 
         var tracks = Enumerable.Range(0, 5).Select(t => Child(manager, "Track" + t, Vector3.zero)).ToArray();
+        foreach (var track in tracks) track.SetActive(false);
         var lanes = new List<GameObject[]>[5];
         player.FinishLine = tracks.Select(t => Child(t, "FinishLine", Vector3.zero)).ToArray();
         foreach (var line in player.FinishLine) line.SetActive(false);

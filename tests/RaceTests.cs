@@ -49,6 +49,7 @@ public class RaceTests
             var expected = levels[level - 1];
             var rally = Race(level, "blue");
             var data = rally._dataContainer;
+            Assert.False(Play.Said("Exception"));
             Assert.Equal((expected.track, expected.laps, expected.rockets), (Scenes.Data.trackNo, Scenes.Data.lapsCount, rally.rocketCounter));
             Assert.Equal(expected.rockets.ToString(), rally.rocketCount.text);
             Assert.Equal(("PlayerBike " + expected.enemies).Split(' ').OrderBy(n => n), rally.EnemyList.Select(e => e.name).OrderBy(n => n));
@@ -208,6 +209,17 @@ public class RaceTests
         Assert.Equal(2, PlayerPrefs.GetInt("Levels"));
         Assert.Equal(0f, Time.timeScale);
         Assert.Contains("waving_hand", Host.Playing(rally.Player.GetComponent<Animation>()));
+    }
+
+    [Fact]
+    public void ABulletBornTouchingAJeepStillTakesItsTwentyFive()
+    {
+        var rally = Race(1);
+        var jeep = rally.enemyJeeps[0];
+        jeep.transform.position = new Vector3(0f, 0f, -1f);
+        Gui("machineGunShootingPressed");
+        Assert.True(Play.Until(() => jeep.GetComponent<JeepAI>().health == 75, 1f));
+        Assert.False(Play.Said("Exception"));
     }
 
     [Fact]

@@ -208,6 +208,7 @@ namespace UnityEngine
             foreach (var root in roots.ToList()) Sync(root);
         }
 
+        // Unity's order: Start of new behaviours, the physics step with its messages, Update, coroutines, destruction.
         internal static void Frame(float seconds)
         {
             frame++;
@@ -219,16 +220,16 @@ namespace UnityEngine
                 mb.started = true;
                 Send(mb, "Start");
             }
-            foreach (var mb in behaviours.Where(b => b.started && b.isActiveAndEnabled)) Send(mb, "Update");
             foreach (var component in Components().Where(c => c.gameObject.activeInHierarchy && !c.destroyed && (!(c is Behaviour b) || b.enabled)))
                 component.Tick(Time.deltaTime);
+            Physics.Contacts();
+            foreach (var mb in behaviours.Where(b => b.started && b.isActiveAndEnabled)) Send(mb, "Update");
             foreach (var co in coroutines.ToList())
             {
                 if (co.owner.destroyed) co.done = true;
                 if (!co.done && co.owner.gameObject.activeInHierarchy && frame >= co.resumeFrame && Time.time >= co.resumeTime) Advance(co);
             }
             coroutines.RemoveAll(c => c.done);
-            Physics.Contacts();
             keysDown.Clear();
             foreach (var due in destroys.Where(d => d.at <= Time.time).ToList())
             {
