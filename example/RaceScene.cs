@@ -65,6 +65,7 @@ public static class RaceScene
     {
         var bike = Body("PlayerBike", new Vector3(0f, 0f, -5f), new Vector3(1f, 1.5f, 2f));
         bike.tag = "Player";
+        bike.layer = 13;
         bike.AddComponent<Rigidbody>();
         bike.AddComponent<Renderer>();
         bike.AddComponent<BikeControl>();
@@ -103,6 +104,7 @@ public static class RaceScene
         var type = (VehicleType)(number - 1);
         bool firstLane = type == VehicleType.Bike_2 || type == VehicleType.Bike_3 || type == VehicleType.Bike_6 || type == VehicleType.Bike_8;
         var bike = Body("Bike_" + number, new Vector3(firstLane ? -Lane : Lane, 0f, -3f * number), new Vector3(1f, 1.5f, 2f));
+        bike.layer = 13;
         bike.AddComponent<Rigidbody>();
         Child(bike, "Rider", Vector3.zero).AddComponent<Animation>();
         Gauge(bike);
@@ -121,6 +123,7 @@ public static class RaceScene
     {
         var jeep = Body(name, lane[start].transform.position, new Vector3(2f, 2f, 4f));
         jeep.transform.parent = track.transform;
+        jeep.layer = 16;
         Gauge(jeep);
         var gun = Child(Child(jeep, "military_jeep_yellow_gun_bottom", new Vector3(0f, 1.5f, 0f)), "Gun", Vector3.zero);
         Child(gun, "BulletSpawnPt", Vector3.forward).transform.localRotation = Quaternion.AngleAxis(180f, Vector3.up);

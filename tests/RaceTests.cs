@@ -110,6 +110,16 @@ public class RaceTests
     }
 
     [Fact]
+    public void InARiddenRaceEnemyBikesMoveAsideFromTheBikeOrJeepAheadInTheirLane()
+    {
+        Race(7);
+        Play.Run("wait 4.6", "ride 2");
+        Assert.True(Play.Find("Bike_4").transform.position.x > 3.2f);
+        Play.Run("ride 5.5");
+        Assert.True(Play.Find("Bike_1").transform.position.x > 4f);
+    }
+
+    [Fact]
     public void JeepsDriveAimAndShootThePlayerWithinFortyAndSitOutExcludedLevels()
     {
         var rally = Race(1);
