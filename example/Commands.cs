@@ -23,7 +23,7 @@ public static class Commands
                 break;
             case "type": Find(words[1]).GetComponent<InputField>().text = rest(2); break;
             case "swipe": Swipe(words[1]); break;
-            case "ride": Ride(float.Parse(words[1])); break;
+            case "ride": Ride(float.Parse(words[1]), words.Length > 2 && words[2] == "back"); break;
             case "load": Host.Open(int.Parse(words[1])); break;
             case "show": Fields.Show(); break;
             default: Console.WriteLine("unknown command: " + words[0]); break;
@@ -52,8 +52,8 @@ public static class Commands
         Console.WriteLine("no " + methodName + " on " + target.name);
     }
 
-    // The rider holds the throttle and steers toward the next point of the road.
-    static void Ride(float seconds)
+    // The rider holds the throttle and steers toward the next point of the road, or away from it.
+    static void Ride(float seconds, bool back)
     {
         var camera = Host.Objects.Select(o => o.GetComponent<BikeCamera>()).FirstOrDefault(c => c != null);
         if (camera == null)
@@ -67,7 +67,7 @@ public static class Commands
         for (int i = 0, scene = Host.Scene; i < (int)Math.Round(seconds / Host.FrameTime) && Host.Scene == scene && !Host.QuitRequested; i++)
         {
             var ahead = road.waypoints[DirectionIndicator.currPos].position - bike.position;
-            bike.forward = new Vector3(ahead.x, 0f, ahead.z);
+            bike.forward = new Vector3(ahead.x, 0f, ahead.z) * (back ? -1f : 1f);
             Host.Frame(Host.FrameTime);
         }
         if (camera != null) camera.BikeAccelForward(0f);

@@ -178,12 +178,10 @@ public class RaceTests
         Assert.Equal("1", Rider.LapsCounter.text);
 
         Race(1);
-        PlayerBike.transform.forward = -Vector3.forward;
-        Play.Run("wait 0.1");
+        Play.Run("ride 0.5 back");
         Assert.True(DirectionIndicator.isWrongWay);
         Assert.True(Rider.WronTurn.color.a > 0.9f);
-        PlayerBike.transform.forward = Vector3.forward;
-        Play.Run("wait 0.1");
+        Play.Run("ride 0.1");
         Assert.False(DirectionIndicator.isWrongWay);
     }
 
