@@ -70,6 +70,9 @@ public static class Fields
         var seen = new HashSet<GameObject>();
         foreach (var behaviour in Host.Objects.Where(o => o.activeInHierarchy).SelectMany(Host.Components).OfType<MonoBehaviour>().ToList())
             Show(behaviour, behaviour.name, "", seen);
+        // The health bars, which the scripts find by name, once they have a fill to tell: "Jeep0/Canvas/Epower".
+        foreach (var bar in Host.Objects.Where(o => o.activeInHierarchy && !seen.Contains(o)).Select(o => o.GetComponent<Image>()).Where(i => i != null && i.fillAmount < 1f))
+            Console.WriteLine(bar.transform.parent.parent.name + "/" + bar.transform.parent.name + "/" + bar.name + "  fill " + bar.fillAmount.ToString("0.00"));
     }
 
     static void Show(object owner, string ownerName, string prefix, HashSet<GameObject> seen)
@@ -86,7 +89,8 @@ public static class Fields
         }
     }
 
-    // A panel named after its field is shown while it is on; any other object when it has something to tell.
+    // A panel named after its field (an array's item by the array) is shown while it is on; any other object when
+    // it has something to tell. An image with its colour's alpha at 0 is not seen.
     static void Line(Object obj, string ownerName, string path, HashSet<GameObject> seen)
     {
         var go = obj as GameObject ?? (obj as Component)?.gameObject;
@@ -96,11 +100,12 @@ public static class Fields
         if (go.GetComponent<InputField>() is InputField input && input.text != "") parts.Add("typed \"" + input.text + "\"");
         if (go.GetComponent<Image>() is Image image)
         {
+            if (image.color.a <= 0f) return;
             if (image.sprite != null) parts.Add("sprite " + image.sprite.name);
             if (image.fillAmount < 1f) parts.Add("fill " + image.fillAmount.ToString("0.00"));
         }
         if (go.GetComponent<Renderer>() is Renderer renderer && renderer.material != null) parts.Add("material " + renderer.material.name);
-        if (parts.Count == 1 && !(obj is GameObject && go.name == path)) return;
+        if (parts.Count == 1 && !(obj is GameObject && (go.name == path || go.name == path.Split('[')[0]))) return;
         seen.Add(go);
         Console.WriteLine(string.Join("  ", parts));
     }

@@ -69,7 +69,12 @@ public static class RaceScene
         bike.AddComponent<Rigidbody>();
         bike.AddComponent<Renderer>();
         bike.AddComponent<BikeControl>();
-        bike.AddComponent<DirectionIndicator>()._GameData = Scenes.Data;
+        var player = bike.AddComponent<DirectionIndicator>();
+        player._GameData = Scenes.Data;
+        // The wrong-way sign's picture, clear until DirectionIndicator shows it.
+        player.WronTurn = new GameObject("WronTurn").AddComponent<Image>();
+        player.WronTurn.sprite = new Sprite { name = "WronTurn" };
+        player.WronTurn.color = new Color(1f, 1f, 1f, 0f);
         var biker = Child(bike, "Player", Vector3.up);
         biker.AddComponent<Animation>();
         biker.AddComponent<Renderer>();

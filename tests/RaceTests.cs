@@ -135,6 +135,8 @@ public class RaceTests
         Assert.InRange(Rider.health, 80f, 98f);
         Assert.Equal(0f, Rider.health % 2f);
         Assert.Equal(Rider.health / 100f, Play.Find("power").GetComponent<Image>().fillAmount, 3);
+        Play.Run("show");
+        Assert.True(Play.Said("Canvas/Control/power  fill " + (Rider.health / 100f).ToString("0.00")));
 
         rally = Race(4);
         Assert.True(rally.enemyJeeps[3].activeSelf);
@@ -171,16 +173,20 @@ public class RaceTests
         Play.Run("ride 4");
         Assert.True(Rider.counter > 200f);
         Assert.False(finish.activeSelf);
-        Play.Run("ride 6");
+        Play.Run("ride 6", "show");
         Assert.True(finish.activeSelf);
+        Assert.True(Play.Said("PlayerBike.FinishLine[0]"));
         Play.Run("ride 10");
         Assert.Equal(1, Scenes.Data.PLapses);
         Assert.Equal("1", Rider.LapsCounter.text);
 
         Race(1);
-        Play.Run("ride 0.5 back");
+        Play.Run("show");
+        Assert.False(Play.Said("WronTurn"));
+        Play.Run("ride 0.5 back", "show");
         Assert.True(DirectionIndicator.isWrongWay);
         Assert.True(Rider.WronTurn.color.a > 0.9f);
+        Assert.True(Play.Said("PlayerBike.WronTurn  sprite WronTurn"));
         Play.Run("ride 0.1");
         Assert.False(DirectionIndicator.isWrongWay);
     }
@@ -205,6 +211,8 @@ public class RaceTests
         jeep.transform.position = new Vector3(0f, 0f, 15f);
         Gui("machineGunShootingPressed");
         Assert.True(Play.Until(() => jeep.GetComponent<JeepAI>().health == 75, 1f));
+        Play.Run("show");
+        Assert.True(Play.Said("Jeep0/Canvas/Epower  fill 0.75"));
         Assert.True(Play.Until(() => !jeep.activeSelf, 2f));
         Gui("machineGunShootingUnPressed");
         Assert.Equal("0", rally._dataContainer.jeepCounterText.text);
