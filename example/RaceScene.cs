@@ -11,10 +11,11 @@ public static class RaceScene
 {
     const float Lane = 3f;
     const float PointSpacing = 20f;
+    const float HeliHeight = 7.5f;
 
-    // enemyJeeps: track, type, the lane point it starts at; enemyHeli: track, type, its side of the road.
+    // enemyJeeps: track, type, the lane point it starts at; enemyHeli: track, type, where its beat over the road begins.
     static readonly (int track, VehicleType type, int start)[] Jeeps = { (0, VehicleType.Jeep_1, 0), (2, VehicleType.Jeep_1, 0), (2, VehicleType.Jeep_2, 4), (3, VehicleType.Jeep_1, 0), (3, VehicleType.Jeep_2, 4), (4, VehicleType.Jeep_1, 0) };
-    static readonly (int track, VehicleType type, float x)[] Helis = { (1, VehicleType.Heli_1, 0f), (3, VehicleType.Heli_1, 0f), (3, VehicleType.Heli_2, -8f), (4, VehicleType.Heli_1, 0f) };
+    static readonly (int track, VehicleType type, float z)[] Helis = { (1, VehicleType.Heli_1, 10f), (3, VehicleType.Heli_1, 10f), (3, VehicleType.Heli_2, 40f), (4, VehicleType.Heli_1, 10f) };
 
     public static void Build()
     {
@@ -52,7 +53,7 @@ public static class RaceScene
         }
         rally.enemyJeeps = Jeeps.Select((j, i) => Jeep("Jeep" + i, tracks[j.track], j.type, lanes[j.track][2], j.start)).ToArray();
         rally.enemyJeeps[0].AddComponent<Detector>();
-        rally.enemyHeli = Helis.Select((h, i) => Heli("Heli" + i, tracks[h.track], h.type, h.x)).ToArray();
+        rally.enemyHeli = Helis.Select((h, i) => Heli("Heli" + i, tracks[h.track], h.type, h.z)).ToArray();
 
         Fields.Fill(rally);
         Fields.Fill(player);
@@ -140,9 +141,10 @@ public static class RaceScene
         return jeep;
     }
 
-    static GameObject Heli(string name, GameObject track, VehicleType type, float x)
+    // It flies 30 m up and down the road's first stretch, low enough for a rocket fired from the road to meet it.
+    static GameObject Heli(string name, GameObject track, VehicleType type, float z)
     {
-        var heli = Body(name, new Vector3(x, 15f, 10f), new Vector3(4f, 2f, 6f));
+        var heli = Body(name, new Vector3(0f, HeliHeight, z), new Vector3(4f, 2f, 6f));
         heli.tag = "heli";
         heli.transform.parent = track.transform;
         Gauge(heli);
@@ -150,7 +152,7 @@ public static class RaceScene
         var ai = heli.AddComponent<HeliAI>();
         ai._heliType = type;
         ai.speed = 10f;
-        ai.waypoints = new[] { 10f, 40f }.Select(z => Child(track, name + "Point", new Vector3(x, 15f, z))).ToArray();
+        ai.waypoints = new[] { z, z + 30f }.Select(p => Child(track, name + "Point", new Vector3(0f, HeliHeight, p))).ToArray();
         return heli;
     }
 

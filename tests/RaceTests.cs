@@ -252,18 +252,23 @@ public class RaceTests
     }
 
     [Fact]
-    public void RocketsAreSpentOneALaunchAndTakeFiftyFromAHelicopterTheyMeet()
+    public void RocketsFiredFromTheRoadTakeFiftyFromTheHelicopterAndWinLevelTwo()
     {
         var rally = Race(2);
         var heli = rally.enemyHeli[0];
-        heli.transform.position = new Vector3(0f, 8.2f, 25f);
+        Play.Run("wait 4.6", "ride 0.5");
         Gui("missileLaunch");
         Assert.Equal("9", rally.rocketCount.text);
-        Assert.True(Play.Until(() => heli.GetComponent<HeliAI>().health == 50, 1.5f));
+        Play.Run("ride 0.5");
         Gui("missileLaunch");
-        Assert.True(Play.Until(() => !heli.activeSelf, 1.5f));
+        Assert.True(Play.Until(() => heli.GetComponent<HeliAI>().health == 50, 1f));
+        Assert.InRange(Vector3.Distance(heli.transform.position, PlayerBike.transform.position), 10f, 50f);
+        Assert.True(Play.Until(() => !heli.activeSelf, 1f));
         Assert.Equal(8, rally.rocketCounter);
         Assert.Equal("0", rally._dataContainer.heliCounterText.text);
+        Play.Run("wait 3.1");
+        Assert.True(rally._dataContainer.complete.activeSelf);
+        Assert.Equal(3, PlayerPrefs.GetInt("Levels"));
     }
 
     [Fact]
