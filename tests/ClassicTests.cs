@@ -62,6 +62,14 @@ public class ClassicTests
     }
 
     [Fact]
+    public void AtLevelThreeTheRaceFailsOnlyOnceAnEnemyHasThreeLaps()
+    {
+        var race = Race(3);
+        Assert.True(Play.Until(() => race.Fail_Panel.activeSelf, 130f));
+        Assert.Equal(3, new[] { Scenes.Data.ELapses_Bike1, Scenes.Data.ELapses_Bike2, Scenes.Data.ELapses_Bike3, Scenes.Data.ELapses_Bike4 }.Max());
+    }
+
+    [Fact]
     public void PauseResumeRestartNextAndMenu()
     {
         var race = Race();

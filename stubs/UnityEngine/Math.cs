@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's maths types, not Unity's code: Vector3, Vector2, Quaternion, Mathf, Random, Color.
 using System;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -191,6 +192,7 @@ namespace UnityEngine
         }
 
         public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
+        public static int Max(params int[] values) { return values.Max(); }
     }
 
     public static class Random

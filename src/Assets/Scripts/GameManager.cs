@@ -104,11 +104,11 @@ public class GameManager : MonoBehaviour
 	void Update () 
 	{
 		#region gamelogic
-		if (_GameData.PLapses >= (_GameData.LevelNo) && (_GameData.ELapses_Bike1 & _GameData.ELapses_Bike2 & _GameData.ELapses_Bike3 & _GameData.ELapses_Bike4) < _GameData.PLapses && !_isComplete)
+		if (_GameData.PLapses >= (_GameData.LevelNo) && Mathf.Max(_GameData.ELapses_Bike1, _GameData.ELapses_Bike2, _GameData.ELapses_Bike3, _GameData.ELapses_Bike4) < _GameData.PLapses && !_isComplete)
 		{
 			StartCoroutine(Complete());
 		}
-		else if ((_GameData.ELapses_Bike1 | _GameData.ELapses_Bike2 | _GameData.ELapses_Bike3 | _GameData.ELapses_Bike4) >= (_GameData.LevelNo) && _GameData.PLapses < (_GameData.ELapses_Bike1 | _GameData.ELapses_Bike2 | _GameData.ELapses_Bike3 | _GameData.ELapses_Bike4) && !_isFail)
+		else if (Mathf.Max(_GameData.ELapses_Bike1, _GameData.ELapses_Bike2, _GameData.ELapses_Bike3, _GameData.ELapses_Bike4) >= (_GameData.LevelNo) && _GameData.PLapses < Mathf.Max(_GameData.ELapses_Bike1, _GameData.ELapses_Bike2, _GameData.ELapses_Bike3, _GameData.ELapses_Bike4) && !_isFail)
 		{
 
 			Fail();
