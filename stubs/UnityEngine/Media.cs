@@ -22,9 +22,8 @@ namespace UnityEngine
         public float spatialBlend;
         public float maxDistance = 500f;
         public AudioRolloffMode rolloffMode;
-        public bool isPlaying { get; private set; }
 
-        public void Play() { isPlaying = true; }
+        public void Play() { }
     }
 
     public static class AudioListener
@@ -94,16 +93,8 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        readonly Color[] pixels;
-        readonly int width;
-
-        public Texture2D(int width, int height)
-        {
-            this.width = width;
-            pixels = new Color[width * height];
-        }
-
-        public void SetPixel(int x, int y, Color color) { pixels[y * width + x] = color; }
+        public Texture2D(int width, int height) { }
+        public void SetPixel(int x, int y, Color color) { }
         public void Apply() { }
     }
 

@@ -25,7 +25,6 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center;
         public Vector3 size = new Vector3(1f, 1f, 1f);
 
         // The world box that holds the turned box.
@@ -36,31 +35,22 @@ namespace UnityEngine
             var ey = turn * Vector3.up * (size.y / 2f);
             var ez = turn * Vector3.forward * (size.z / 2f);
             var half = new Vector3(Math.Abs(ex.x) + Math.Abs(ey.x) + Math.Abs(ez.x), Math.Abs(ex.y) + Math.Abs(ey.y) + Math.Abs(ez.y), Math.Abs(ex.z) + Math.Abs(ey.z) + Math.Abs(ez.z));
-            var middle = transform.position + turn * center;
+            var middle = transform.position;
             return (middle - half, middle + half);
         }
     }
 
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force, Acceleration }
 
     public class Rigidbody : Component
     {
         const float Step = 0.02f;
         public Vector3 velocity;
-        public float mass = 1f;
 
         public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 
-        public void AddForce(Vector3 force, ForceMode mode)
-        {
-            switch (mode)
-            {
-                case ForceMode.Force: velocity += force * (Step / mass); break;
-                case ForceMode.Acceleration: velocity += force * Step; break;
-                case ForceMode.Impulse: velocity += force / mass; break;
-                default: velocity += force; break;
-            }
-        }
+        // Over one physics step; with a mass of 1 a force and an acceleration change the velocity alike.
+        public void AddForce(Vector3 force, ForceMode mode) { velocity += force * Step; }
 
         internal override void Tick(float deltaTime) { transform.position += velocity * deltaTime; }
     }
@@ -79,16 +69,12 @@ namespace UnityEngine
     public class Collision
     {
         public GameObject gameObject { get; internal set; }
-        public Transform transform { get { return gameObject.transform; } }
         public ContactPoint[] contacts { get; internal set; }
     }
 
     public struct RaycastHit
     {
         public Transform transform { get; internal set; }
-        public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
     }
 
     public static class Physics
@@ -129,7 +115,7 @@ namespace UnityEngine
                 if (!Slab(origin.x, dir.x, min.x, max.x, ref enter, ref exit) || !Slab(origin.y, dir.y, min.y, max.y, ref enter, ref exit) || !Slab(origin.z, dir.z, min.z, max.z, ref enter, ref exit)) continue;
                 if (enter >= best) continue;
                 best = enter;
-                hitInfo = new RaycastHit { transform = collider.transform, collider = collider, point = origin + dir * enter, distance = enter };
+                hitInfo = new RaycastHit { transform = collider.transform };
             }
             return best < float.MaxValue;
         }
