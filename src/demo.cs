@@ -243,8 +243,8 @@ if (levelNo > 1)
      Time.timeScale = 1;
      MenuMusic = GetComponent<AudioSource>();
 
-        toggle = false;
-        toggle2 = false;
+        toggle = PlayerPrefs.GetString("music").Equals("off");
+        toggle2 = PlayerPrefs.GetString("sound").Equals("off");
 
 	}
 
