@@ -73,6 +73,9 @@ public static class Fields
         // The health bars, which the scripts find by name, once they have a fill to tell: "Jeep0/Canvas/Epower".
         foreach (var bar in Host.Objects.Where(o => o.activeInHierarchy && !seen.Contains(o)).Select(o => o.GetComponent<Image>()).Where(i => i != null && i.fillAmount < 1f))
             Console.WriteLine(bar.transform.parent.parent.name + "/" + bar.transform.parent.name + "/" + bar.name + "  fill " + bar.fillAmount.ToString("0.00"));
+        // What the engine draws over the screen by itself: a fade.
+        foreach (var fade in Host.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<GUITexture>()).Where(t => t != null))
+            Console.WriteLine(fade.name + "  fade alpha " + fade.color.a.ToString("0.00"));
     }
 
     static void Show(object owner, string ownerName, string prefix, HashSet<GameObject> seen)
@@ -90,7 +93,8 @@ public static class Fields
     }
 
     // A panel named after its field (an array's item by the array) is shown while it is on; any other object when
-    // it has something to tell. An image with its colour's alpha at 0 is not seen.
+    // it has something to tell. An image with its colour's alpha at 0 is not seen. A layer is told where it is the
+    // cameras' (a map patch's), not the physics' (a racer's, on its collider).
     static void Line(Object obj, string ownerName, string path, HashSet<GameObject> seen)
     {
         var go = obj as GameObject ?? (obj as Component)?.gameObject;
@@ -105,6 +109,8 @@ public static class Fields
             if (image.fillAmount < 1f) parts.Add("fill " + image.fillAmount.ToString("0.00"));
         }
         if (go.GetComponent<Renderer>() is Renderer renderer && renderer.material != null) parts.Add("material " + renderer.material.name);
+        if (go.GetComponent<Scrollbar>() is Scrollbar scrollbar) parts.Add("value " + scrollbar.value.ToString("0.00"));
+        if (go.layer != 0 && go.GetComponent<Collider>() == null) parts.Add("layer " + go.layer);
         if (parts.Count == 1 && !(obj is GameObject && (go.name == path || go.name == path.Split('[')[0]))) return;
         seen.Add(go);
         Console.WriteLine(string.Join("  ", parts));

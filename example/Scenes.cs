@@ -1,9 +1,11 @@
 // The scenes, built in code as Unity would load them from the scene files (which are not here).
 // Art and sound are blank placeholders named after the field that holds them.
+using System.Collections.Generic;
 using System.Linq;
 using StandIn;
 using UnityEngine;
 using UnityEngine.UI;
+using Object = UnityEngine.Object;
 
 public static class Scenes
 {
@@ -64,13 +66,23 @@ public static class Scenes
         var menu = go.AddComponent<Menu>();
         menu._gameData = Data;
         Fields.Fill(menu);
-        foreach (var button in menu._menu.Levels.Concat(menu._trackSelection.opponentImgs).Append(menu.SoundBtn).Append(menu.MusicBtn))
+        var garage = menu._garage;
+        var tracks = menu._trackSelection;
+        var grid = menu._startingGrid;
+        foreach (var button in menu._menu.Levels.Concat(tracks.opponentImgs).Append(menu.SoundBtn).Append(menu.MusicBtn))
             button.AddComponent<Image>();
-        menu._garage.Bike.AddComponent<Renderer>();
+        garage.Bike.AddComponent<Renderer>();
         menu._menu.horizontalScrollbar.AddComponent<Scrollbar>();
-        Under(menu._menu.Bike, menu._garage.Bike);
-        Under(menu._menu.levelSelection, menu._menu.Levels);
+        Under(menu._menu.Bike, garage.Bike);
+        Under(menu._menu.levelSelection, menu._menu.Levels, menu._menu.horizontalScrollbar);
         Under(menu._menu.SettingsPanel, menu.SoundBtn, menu.MusicBtn);
+        Under(garage.garagePanel, garage.AccelPerform, garage.TopSpeed, garage.Cornering, garage.PriceImg, garage.Price, garage.Next, garage.Buy, garage.bikeLock);
+        Under(menu._playerProfile.ProfileMenu, menu._playerProfile.name, menu._playerProfile.country, menu._playerProfile.city);
+        Under(menu.trackSelection, tracks.OpInc, tracks.OpDec, tracks.right, tracks.left, tracks.TrackMap, tracks.opponentImgs, tracks.lapsCountText, tracks.OpCountText);
+        Under(grid.infoGrid, grid.Line, grid.playersNames, grid.numbers, grid.positions, grid.cities, grid.Countries);
+        // Widgets that the scripts never switch on.
+        foreach (var widget in menu._menu.Levels.Concat(tracks.opponentImgs).Append(menu._menu.horizontalScrollbar).Append(menu.SoundBtn).Append(menu.MusicBtn).Append(garage.Bike).Append(tracks.right))
+            widget.SetActive(true);
         menu.MainMenu.SetActive(true);
         menu._menu.Background.SetActive(true);
         menu._playerProfile.ProfileMenu.SetActive(true);
@@ -86,6 +98,7 @@ public static class Scenes
 
         var cam = new GameObject("LiveCam");
         cam.transform.position = new Vector3(30f, 3f, -10f);
+        cam.transform.parent = bike.transform;
         cam.AddComponent<LiveCam>().Bike = bike;
 
         new GameObject("InputController").AddComponent<InputController>().Bike = menu._garage.Bike;
@@ -94,14 +107,11 @@ public static class Scenes
         foreach (var patch in patches) patch.AddComponent<MapResponse>().Patches = patches;
     }
 
-    // Children that show while their panel is on.
-    static void Under(GameObject panel, params GameObject[] children)
+    // Widgets (objects, components or arrays of them) that show while their panel is on.
+    static void Under(GameObject panel, params object[] widgets)
     {
-        foreach (var child in children)
-        {
-            child.transform.parent = panel.transform;
-            child.SetActive(true);
-        }
+        foreach (var widget in widgets.SelectMany(w => w as IEnumerable<Object> ?? new[] { (Object)w }))
+            (widget as GameObject ?? ((Component)widget).gameObject).transform.parent = panel.transform;
     }
 
     static GameObject Point(string name, Vector3 position)

@@ -47,6 +47,7 @@ public class LoadingTests
         var fade = Play.Get<GUITexture>("LevelFade");
         Play.Run("wait 2");
         Assert.InRange(fade.color.a, 0.45f, 0.55f);
+        Assert.Contains("LevelFade  fade alpha " + fade.color.a.ToString("0.00"), Play.Show());
         Play.Run("wait 2.1");
         Assert.Equal(5, Host.Scene);
         Assert.NotSame(fade, Play.Get<GUITexture>("LevelFade"));

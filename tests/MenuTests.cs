@@ -81,6 +81,19 @@ public class MenuTests
     }
 
     [Fact]
+    public void MusicAndSoundSavedOffAreSwitchedBackOnByOnePressAfterTheMenuReopens()
+    {
+        Play.New();
+        Play.Open(1);
+        Press("profileExit", "SoundBtn", "musicBtn");
+        Play.Run("load 1", "wait 0.1");
+        Press("profileExit", "SoundBtn", "musicBtn");
+        Assert.Equal(new[] { "on", "on" }, new[] { PlayerPrefs.GetString("sound"), PlayerPrefs.GetString("music") });
+        Assert.Equal(1f, Menu.GetComponent<AudioSource>().volume);
+        Assert.Equal(1f, AudioListener.volume);
+    }
+
+    [Fact]
     public void ProfileIsSavedAndClosedOnlyWhenEachTypedEntryIsLongerThanOneLetter()
     {
         Play.New();
@@ -94,6 +107,7 @@ public class MenuTests
         Play.Run("type _playerProfile.name Ali");
         Press("profileComplete");
         Assert.False(panel.activeSelf);
+        Assert.DoesNotContain("typed", Play.Show());
         Assert.Equal(new[] { "Ali", "Pakistan", "Lahore", "yes" }, new[] { "playerName", "country", "city", "registered" }.Select(PlayerPrefs.GetString));
 
         panel.SetActive(true);
@@ -112,6 +126,7 @@ public class MenuTests
         var garage = menu._garage;
         Press("store");
         Assert.True(garage.garagePanel.activeSelf && menu._menu.Bike.activeSelf);
+        Assert.Contains("Menu._garage.Next", Play.Show());
         Assert.False(menu.MainMenu.activeSelf || menu._menu.Background.activeSelf);
         Assert.Equal("", garage.Price.text);
         Assert.True(garage.Next.activeSelf);
@@ -144,6 +159,7 @@ public class MenuTests
         Press("store", "garageTomenu");
         Assert.True(menu.MainMenu.activeSelf);
         Assert.False(garage.garagePanel.activeSelf);
+        Assert.DoesNotContain("_garage.", Play.Show());
     }
 
     [Fact]
@@ -159,6 +175,7 @@ public class MenuTests
         Assert.InRange(scrollbar.value, 0.45f, 0.55f);
         Play.Run("press Menu MenuControls prevLvlPress", "wait 0.2", "press Menu MenuControls prevLvlUnPress", "wait 0.5");
         Assert.InRange(scrollbar.value, 0.25f, 0.35f);
+        Assert.Contains("Menu._menu.horizontalScrollbar  value " + scrollbar.value.ToString("0.00"), Play.Show());
 
         Play.Run("press Menu LevelPressed 4", "wait 0.1");
         Assert.Equal(1, Host.Scene);
@@ -196,6 +213,9 @@ public class MenuTests
         Assert.True(menu.trackSelection.activeSelf && tracks.OpInc.activeSelf && tracks.OpDec.activeSelf);
         Assert.False(menu.modeSelection.activeSelf);
         Assert.Equal("1", tracks.OpCountText.text);
+        var shown = Play.Show();
+        Assert.Contains("Menu._trackSelection.right", shown);
+        Assert.Contains("Menu._trackSelection.opponentImgs[0]  sprite _trackSelection.opSprites[1]", shown);
 
         Press("prevTrack");
         Assert.Equal(0, Scenes.Data.trackNo);
@@ -228,6 +248,7 @@ public class MenuTests
         Press("trackTomodes", "home");
         Assert.False(menu.modeSelection.activeSelf);
         Assert.True(menu.MainMenu.activeSelf);
+        Assert.DoesNotContain("_trackSelection", Play.Show());
     }
 
     [Fact]
@@ -296,6 +317,8 @@ public class MenuTests
         Play.New();
         Play.Open(1);
         var bike = Play.Find("LiveMenuBike").transform;
+        var cam = Play.Find("LiveCam").transform;
+        float distance = Vector3.Distance(cam.position, bike.position);
         var stunts = Play.Find("Rider").GetComponent<Animation>();
         Assert.InRange(Turned(Play.Find("LiveCam").transform, 1f), 28f, 32f);
         Assert.Equal(new[] { "stunt 3" }, Host.Playing(stunts));
@@ -307,6 +330,7 @@ public class MenuTests
         Assert.Equal(new[] { "stunt 2" }, Host.Playing(stunts));
         Play.Run("wait 1");
         Assert.True(bike.position.x > 30.5f && Math.Abs(bike.position.z - 20f) < 1f);
+        Assert.Equal(distance, Vector3.Distance(cam.position, bike.position), 2);
     }
 
     [Fact]
@@ -331,5 +355,6 @@ public class MenuTests
         Play.Open(1);
         Play.Run("press MapPatch2 ShowMap", "press MapPatch3 ShowMap");
         Assert.Equal(new[] { 0, 0, 12 }, new[] { "MapPatch1", "MapPatch2", "MapPatch3" }.Select(n => Play.Find(n).layer));
+        Assert.Contains("Patches[2]  layer 12", Play.Show());
     }
 }

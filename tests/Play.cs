@@ -41,5 +41,13 @@ static class Play
 
     public static bool Said(string text) { return output.ToString().Contains(text); }
 
+    // What `show` prints now.
+    public static string Show()
+    {
+        int from = output.ToString().Length;
+        Run("show");
+        return output.ToString().Substring(from);
+    }
+
     public static int Count(string text) { return output.ToString().Split('\n').Count(l => l.Contains(text)); }
 }

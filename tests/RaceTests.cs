@@ -135,8 +135,7 @@ public class RaceTests
         Assert.InRange(Rider.health, 80f, 98f);
         Assert.Equal(0f, Rider.health % 2f);
         Assert.Equal(Rider.health / 100f, Play.Find("power").GetComponent<Image>().fillAmount, 3);
-        Play.Run("show");
-        Assert.True(Play.Said("Canvas/Control/power  fill " + (Rider.health / 100f).ToString("0.00")));
+        Assert.Contains("Canvas/Control/power  fill " + (Rider.health / 100f).ToString("0.00"), Play.Show());
 
         rally = Race(4);
         Assert.True(rally.enemyJeeps[3].activeSelf);
@@ -173,20 +172,19 @@ public class RaceTests
         Play.Run("ride 4");
         Assert.True(Rider.counter > 200f);
         Assert.False(finish.activeSelf);
-        Play.Run("ride 6", "show");
+        Play.Run("ride 6");
         Assert.True(finish.activeSelf);
-        Assert.True(Play.Said("PlayerBike.FinishLine[0]"));
+        Assert.Contains("PlayerBike.FinishLine[0]", Play.Show());
         Play.Run("ride 10");
         Assert.Equal(1, Scenes.Data.PLapses);
         Assert.Equal("1", Rider.LapsCounter.text);
 
         Race(1);
-        Play.Run("show");
-        Assert.False(Play.Said("WronTurn"));
-        Play.Run("ride 0.5 back", "show");
+        Assert.DoesNotContain("WronTurn", Play.Show());
+        Play.Run("ride 0.5 back");
         Assert.True(DirectionIndicator.isWrongWay);
         Assert.True(Rider.WronTurn.color.a > 0.9f);
-        Assert.True(Play.Said("PlayerBike.WronTurn  sprite WronTurn"));
+        Assert.Contains("PlayerBike.WronTurn  sprite WronTurn", Play.Show());
         Play.Run("ride 0.1");
         Assert.False(DirectionIndicator.isWrongWay);
     }
@@ -211,8 +209,7 @@ public class RaceTests
         jeep.transform.position = new Vector3(0f, 0f, 15f);
         Gui("machineGunShootingPressed");
         Assert.True(Play.Until(() => jeep.GetComponent<JeepAI>().health == 75, 1f));
-        Play.Run("show");
-        Assert.True(Play.Said("Jeep0/Canvas/Epower  fill 0.75"));
+        Assert.Contains("Jeep0/Canvas/Epower  fill 0.75", Play.Show());
         Assert.True(Play.Until(() => !jeep.activeSelf, 2f));
         Gui("machineGunShootingUnPressed");
         Assert.Equal("0", rally._dataContainer.jeepCounterText.text);
