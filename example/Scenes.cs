@@ -80,7 +80,7 @@ public static class Scenes
         Under(menu._playerProfile.ProfileMenu, menu._playerProfile.name, menu._playerProfile.country, menu._playerProfile.city);
         Under(menu.trackSelection, tracks.OpInc, tracks.OpDec, tracks.right, tracks.left, tracks.TrackMap, tracks.opponentImgs, tracks.lapsCountText, tracks.OpCountText);
         Under(grid.infoGrid, grid.Line, grid.playersNames, grid.numbers, grid.positions, grid.cities, grid.Countries);
-        // Widgets that the scripts never switch on.
+        // Widgets that the scripts never switch on start on, as the scene holds them.
         foreach (var widget in menu._menu.Levels.Concat(tracks.opponentImgs).Append(menu._menu.horizontalScrollbar).Append(menu.SoundBtn).Append(menu.MusicBtn).Append(garage.Bike).Append(tracks.right))
             widget.SetActive(true);
         menu.MainMenu.SetActive(true);
