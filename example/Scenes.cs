@@ -69,8 +69,8 @@ public static class Scenes
         var garage = menu._garage;
         var tracks = menu._trackSelection;
         var grid = menu._startingGrid;
-        foreach (var button in menu._menu.Levels.Concat(tracks.opponentImgs).Append(menu.SoundBtn).Append(menu.MusicBtn))
-            button.AddComponent<Image>();
+        var buttons = menu._menu.Levels.Concat(tracks.opponentImgs).Append(menu.SoundBtn).Append(menu.MusicBtn).ToArray();
+        foreach (var button in buttons) button.AddComponent<Image>();
         garage.Bike.AddComponent<Renderer>();
         menu._menu.horizontalScrollbar.AddComponent<Scrollbar>();
         Under(menu._menu.Bike, garage.Bike);
@@ -81,8 +81,7 @@ public static class Scenes
         Under(menu.trackSelection, tracks.OpInc, tracks.OpDec, tracks.right, tracks.left, tracks.TrackMap, tracks.opponentImgs, tracks.lapsCountText, tracks.OpCountText);
         Under(grid.infoGrid, grid.Line, grid.playersNames, grid.numbers, grid.positions, grid.cities, grid.Countries);
         // Widgets that the scripts never switch on start on, as the scene holds them.
-        foreach (var widget in menu._menu.Levels.Concat(tracks.opponentImgs).Append(menu._menu.horizontalScrollbar).Append(menu.SoundBtn).Append(menu.MusicBtn).Append(garage.Bike).Append(tracks.right))
-            widget.SetActive(true);
+        foreach (var widget in buttons.Append(menu._menu.horizontalScrollbar).Append(garage.Bike).Append(tracks.right)) widget.SetActive(true);
         menu.MainMenu.SetActive(true);
         menu._menu.Background.SetActive(true);
         menu._playerProfile.ProfileMenu.SetActive(true);

@@ -320,7 +320,7 @@ public class MenuTests
         var cam = Play.Find("LiveCam").transform;
         float distance = Vector3.Distance(cam.position, bike.position);
         var stunts = Play.Find("Rider").GetComponent<Animation>();
-        Assert.InRange(Turned(Play.Find("LiveCam").transform, 1f), 28f, 32f);
+        Assert.InRange(Turned(cam, 1f), 28f, 32f);
         Assert.Equal(new[] { "stunt 3" }, Host.Playing(stunts));
         Play.Run("wait 1.1");
         Assert.Equal(new[] { "stunt 4" }, Host.Playing(stunts));
