@@ -37,8 +37,7 @@ public class ClassicTests
     public void LappingAheadOfTheEnemiesWinsWithStuntsAndUnlocksTheNextLevel()
     {
         var race = Race();
-        Play.Run("wait 4.1");
-        Assert.True(Play.Until(() => { Play.Run("ride 0.5"); return GameManager._isComplete; }, 25f));
+        Win();
         Assert.True(race.Player.GetComponent<splineMove>().enabled);
         Assert.True(race.Player.GetComponent<BikeControl>().brake);
         Assert.False(race.Player.GetComponent<BikeControl>().enabled);
@@ -48,6 +47,24 @@ public class ClassicTests
         Assert.True(Play.Until(() => race.Complete_Panel.activeSelf, 7f));
         Assert.False(Exhaust(race).activeSelf || race.Player.GetComponent<AudioSource>().enabled);
         Assert.Equal(2, PlayerPrefs.GetInt("Levels"));
+
+        // the enemies riding on past the player's laps after the win do not fail the race
+        Assert.True(Play.Until(() => new[] { Scenes.Data.ELapses_Bike1, Scenes.Data.ELapses_Bike2, Scenes.Data.ELapses_Bike3, Scenes.Data.ELapses_Bike4 }.Max() >= 2, 150f));
+        Assert.False(race.Fail_Panel.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
+
+        // winning level 1 again once level 5 is open keeps level 5 open
+        PlayerPrefs.SetInt("Levels", 5);
+        Play.Run("press ClassicRace Restart", "wait 0.1");
+        Win();
+        Assert.True(Play.Until(() => Play.Get<GameManager>("ClassicRace").Complete_Panel.activeSelf, 11f));
+        Assert.Equal(5, PlayerPrefs.GetInt("Levels"));
+    }
+
+    static void Win()
+    {
+        Play.Run("wait 4.1");
+        Assert.True(Play.Until(() => { Play.Run("ride 0.5"); return GameManager._isComplete; }, 25f));
     }
 
     [Fact]

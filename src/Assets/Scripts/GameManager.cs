@@ -108,7 +108,7 @@ public class GameManager : MonoBehaviour
 		{
 			StartCoroutine(Complete());
 		}
-		else if (Mathf.Max(_GameData.ELapses_Bike1, _GameData.ELapses_Bike2, _GameData.ELapses_Bike3, _GameData.ELapses_Bike4) >= (_GameData.LevelNo) && _GameData.PLapses < Mathf.Max(_GameData.ELapses_Bike1, _GameData.ELapses_Bike2, _GameData.ELapses_Bike3, _GameData.ELapses_Bike4) && !_isFail)
+		else if (Mathf.Max(_GameData.ELapses_Bike1, _GameData.ELapses_Bike2, _GameData.ELapses_Bike3, _GameData.ELapses_Bike4) >= (_GameData.LevelNo) && _GameData.PLapses < Mathf.Max(_GameData.ELapses_Bike1, _GameData.ELapses_Bike2, _GameData.ELapses_Bike3, _GameData.ELapses_Bike4) && !_isFail && !_isComplete)
 		{
 
 			Fail();
@@ -162,7 +162,7 @@ public class GameManager : MonoBehaviour
 
 		Complete_Panel.SetActive (true);
 
-		PlayerPrefs.SetInt ("Levels", _GameData.LevelNo+1);
+		PlayerPrefs.SetInt ("Levels", Mathf.Max (PlayerPrefs.GetInt ("Levels"), _GameData.LevelNo+1));
 		
 	}
 	void Fail()
