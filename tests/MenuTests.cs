@@ -346,6 +346,9 @@ public class MenuTests
         Assert.InRange(Turned(bike, 1f), 49f, 51f);
         Play.Run("wait 1");
         Assert.InRange(Turned(bike, 1f), 24f, 26f);
+        // swiping back within the two seconds ends at the normal speed, turning the last swipe's way
+        Play.Run("swipe right", "wait 0.5", "swipe left", "wait 2.5");
+        Assert.InRange(Turned(bike, 1f), 24f, 26f);
     }
 
     [Fact]

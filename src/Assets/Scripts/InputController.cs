@@ -17,10 +17,9 @@ public class InputController : MonoBehaviour {
 	}
 
 	IEnumerator speedUp(){
-		float temp = speed;
 		speed *= 2;
 		yield return new WaitForSeconds(2);
-		speed = temp;
+		speed /= 2;
 	}
 
 	void Update () {
