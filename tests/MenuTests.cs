@@ -244,6 +244,9 @@ public class MenuTests
         Assert.Equal(8, Scenes.Data.OpponentCount);
         Assert.False(tracks.OpInc.activeSelf || tracks.OpDec.activeSelf);
         Assert.Equal(0, Scenes.Data.trackNo);
+        Assert.Same(tracks.Maps[0], tracks.TrackMap.sprite);
+        Assert.False(tracks.left.activeSelf);
+        Assert.True(tracks.right.activeSelf);
 
         Press("trackTomodes", "home");
         Assert.False(menu.modeSelection.activeSelf);
