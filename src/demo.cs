@@ -173,7 +173,7 @@ public class Menu : MonoBehaviour {
                _startingGrid.numbers[OpNo].text = (OpNo + 1).ToString();
 
 
-               _startingGrid.positions[OpNo].text = (OpNo + 1).ToString()+ "TH";
+               _startingGrid.positions[OpNo].text = _startingGrid.playerPos[OpNo];
                _startingGrid.cities[OpNo].text = _gameData.city;
                _startingGrid.Countries[OpNo].text = _gameData.country;
 
