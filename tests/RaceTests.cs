@@ -222,6 +222,15 @@ public class RaceTests
         Assert.Equal(2, PlayerPrefs.GetInt("Levels"));
         Assert.Equal(0f, Time.timeScale);
         Assert.Contains("waving_hand", Host.Playing(rally.Player.GetComponent<Animation>()));
+
+        // winning level 1 again once level 5 is open keeps level 5 open
+        PlayerPrefs.SetInt("Levels", 5);
+        Gui("restart");
+        Play.Run("wait 0.1");
+        Rally.enemyJeeps[0].transform.position = new Vector3(0f, 0f, 15f);
+        Gui("machineGunShootingPressed");
+        Assert.True(Play.Until(() => Rally._dataContainer.complete.activeSelf, 6f));
+        Assert.Equal(5, PlayerPrefs.GetInt("Levels"));
     }
 
     [Fact]
@@ -296,7 +305,11 @@ public class RaceTests
         Play.Run("wait 0.5");
         Assert.False(rally._dataContainer.rocketStore[0].activeSelf);
 
-        rally = Race(2);
+        Play.New();
+        PlayerPrefs.SetString("sound", "off");
+        Scenes.Data.LevelNo = 2;
+        Play.Open(2);
+        rally = Rally;
         for (int i = 0; i < 10; i++) Gui("missileLaunch");
         Play.Run("wait 0.1");
         Assert.True(rally._dataContainer.rocketStore.All(r => r.activeSelf));
@@ -304,6 +317,7 @@ public class RaceTests
         Assert.False(rally.guiControls.activeSelf);
         Gui("rocketStoreExit");
         Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(0f, AudioListener.volume);
         Assert.True(rally._dataContainer.rocketStore.All(r => !r.activeSelf));
     }
 

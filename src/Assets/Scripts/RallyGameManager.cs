@@ -613,7 +613,7 @@ public class RallyGameManager : MonoBehaviour {
         {
             case "rocketStoreExit":
                 Time.timeScale = 1;
-                AudioListener.volume = 1f;
+                AudioListener.volume = PlayerPrefs.GetString("sound") == "off" ? 0f : 1f;
                 guiControls.SetActive(true);
                 foreach (GameObject rock in _dataContainer.rocketStore)
                 {
@@ -623,7 +623,7 @@ public class RallyGameManager : MonoBehaviour {
                 break;
             case "healthStoreExit":
                 Time.timeScale = 1;
-                AudioListener.volume = 1f;
+                AudioListener.volume = PlayerPrefs.GetString("sound") == "off" ? 0f : 1f;
                 StartCoroutine(Complete("fail"));
                 foreach (GameObject health in _dataContainer.healthStore)
                 {
@@ -936,7 +936,7 @@ public class RallyGameManager : MonoBehaviour {
         if (mode.Equals("complete"))
         {
             print("Level is: " + _gameData.LevelNo);
-            PlayerPrefs.SetInt("Levels", _gameData.LevelNo + 1);
+            PlayerPrefs.SetInt("Levels", Mathf.Max(PlayerPrefs.GetInt("Levels"), _gameData.LevelNo + 1));
             print("LevelPref: " + PlayerPrefs.GetInt("Levels"));
             Player.GetComponent<Animation>().CrossFade("waving_hand", 1f, PlayMode.StopAll);
 
