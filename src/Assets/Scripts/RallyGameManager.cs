@@ -972,18 +972,18 @@ public class RallyGameManager : MonoBehaviour {
         yield return new WaitForSeconds(2.0f);
         if (isKnockOutWin)
         {
-            Complete("KoComplete");
+            StartCoroutine(Complete("KoComplete"));
             _gameData.LevelNo++;
         }
         else if (isAllKnockOutWin)
         {
-            Complete("KoComplete");
+            StartCoroutine(Complete("KoComplete"));
             _gameData.LevelNo++;
             _gameData.LostBikes.Clear();
         }
         else
         {
-            Complete("complete");
+            StartCoroutine(Complete("complete"));
         }
 
     }
