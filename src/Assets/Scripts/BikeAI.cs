@@ -557,6 +557,7 @@ public class BikeAI : Tracker {
 			normalizeAnim = true;
 		} else if(coll.gameObject.tag == "L_turn"){
 			_anim.CrossFade("Left_H_Recover");
+			normalizeAnim = true;
 		}
 	}
 

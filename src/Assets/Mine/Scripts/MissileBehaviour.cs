@@ -72,7 +72,7 @@ public class MissileBehaviour : MonoBehaviour
             case MissileType.HeliMissile:
                 if (col.gameObject.tag == "Player")
                 {
-                    SoundHandler(0, 1, playerDeath, 500, false, false);
+                    SoundHandler(0, 1, blast, 500, false, false);
                     col.gameObject.GetComponent<DirectionIndicator>().Damage(35f);
 
                     if (col.gameObject.GetComponent<DirectionIndicator>().health <= 0.0f)
