@@ -816,9 +816,7 @@ if (levelNo > 1)
                      _trackSelection.OpCountText.text = 1.ToString();
                      _gameData.trackNo = 0;
                      _gameData.StageNo = _gameData.trackNo;
-                     _trackSelection.TrackMap.GetComponent<Image>().sprite = _trackSelection.Maps[_gameData.trackNo];
-                     _trackSelection.left.SetActive(false);
-                     _trackSelection.right.SetActive(true);
+                     MenuControls("prevTrack");////at the first track this only shows its map and arrows
                  }
                  break;
 
@@ -833,9 +831,7 @@ if (levelNo > 1)
                      _trackSelection.OpDec.SetActive(false);
                      _gameData.trackNo = 0;
                      _gameData.StageNo = _gameData.trackNo;
-                     _trackSelection.TrackMap.GetComponent<Image>().sprite = _trackSelection.Maps[_gameData.trackNo];
-                     _trackSelection.left.SetActive(false);
-                     _trackSelection.right.SetActive(true);
+                     MenuControls("prevTrack");////at the first track this only shows its map and arrows
                  }
                  break;
 
