@@ -14,6 +14,8 @@ public class ClassicTests
         return Play.Get<GameManager>("ClassicRace");
     }
 
+    static int MostEnemyLaps() { return new[] { Scenes.Data.ELapses_Bike1, Scenes.Data.ELapses_Bike2, Scenes.Data.ELapses_Bike3, Scenes.Data.ELapses_Bike4 }.Max(); }
+
     static GameObject Exhaust(GameManager race) { return race.Player.transform.GetChild(0).GetChild(2).gameObject; }
 
     [Fact]
@@ -49,7 +51,7 @@ public class ClassicTests
         Assert.Equal(2, PlayerPrefs.GetInt("Levels"));
 
         // the enemies riding on past the player's laps after the win do not fail the race
-        Assert.True(Play.Until(() => new[] { Scenes.Data.ELapses_Bike1, Scenes.Data.ELapses_Bike2, Scenes.Data.ELapses_Bike3, Scenes.Data.ELapses_Bike4 }.Max() >= 2, 150f));
+        Assert.True(Play.Until(() => MostEnemyLaps() >= 2, 150f));
         Assert.False(race.Fail_Panel.activeSelf);
         Assert.Equal(1f, Time.timeScale);
 
@@ -83,7 +85,7 @@ public class ClassicTests
     {
         var race = Race(3);
         Assert.True(Play.Until(() => race.Fail_Panel.activeSelf, 130f));
-        Assert.Equal(3, new[] { Scenes.Data.ELapses_Bike1, Scenes.Data.ELapses_Bike2, Scenes.Data.ELapses_Bike3, Scenes.Data.ELapses_Bike4 }.Max());
+        Assert.Equal(3, MostEnemyLaps());
     }
 
     [Fact]

@@ -11,11 +11,12 @@ public class RaceTests
     static GameObject PlayerBike { get { return Play.Find("PlayerBike"); } }
     static DirectionIndicator Rider { get { return PlayerBike.GetComponent<DirectionIndicator>(); } }
 
-    static RallyGameManager Race(int level, string bike = null)
+    static RallyGameManager Race(int level, string bike = null, string sound = "")
     {
         Play.New();
         Scenes.Data.LevelNo = level;
         Scenes.Data.selectedBike = bike;
+        PlayerPrefs.SetString("sound", sound);
         Play.Open(2);
         return Rally;
     }
@@ -305,11 +306,7 @@ public class RaceTests
         Play.Run("wait 0.5");
         Assert.False(rally._dataContainer.rocketStore[0].activeSelf);
 
-        Play.New();
-        PlayerPrefs.SetString("sound", "off");
-        Scenes.Data.LevelNo = 2;
-        Play.Open(2);
-        rally = Rally;
+        rally = Race(2, sound: "off");
         for (int i = 0; i < 10; i++) Gui("missileLaunch");
         Play.Run("wait 0.1");
         Assert.True(rally._dataContainer.rocketStore.All(r => r.activeSelf));
