@@ -481,7 +481,7 @@ public class BikeAI : Tracker {
 			distance = 0;
 		}
 
-		if (type == 0) {
+		if (type == VehicleType.Bike_1) {
 			RacingPosCalc (_GameData.ELapses_Bike1, TempPoints, distance);
 		} else if (type == VehicleType.Bike_2) {
 			RacingPosCalc (_GameData.ELapses_Bike2, TempPoints, distance);
@@ -504,7 +504,7 @@ public class BikeAI : Tracker {
 		{
 
 			if (currPt + 1 == waypoints.Length) {
-				if (type == 0) {
+				if (type == VehicleType.Bike_1) {
 					_GameData.ELapses_Bike1++;
 				} else if (type == VehicleType.Bike_2) {
 					_GameData.ELapses_Bike2++;
