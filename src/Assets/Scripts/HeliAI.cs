@@ -165,7 +165,7 @@ public class HeliAI : Tracker
                 
                 missile.GetComponent<AudioSource>().Play();
                 
-                Rigidbody missileObj = Instantiate(missile, spawnPt.transform.position, Quaternion.identity) as Rigidbody;
+                Instantiate(missile, spawnPt.transform.position, Quaternion.identity);
 
             }
             
