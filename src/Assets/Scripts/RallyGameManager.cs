@@ -178,10 +178,10 @@ public class RallyGameManager : MonoBehaviour {
 
             yield return new WaitForSeconds(0.2f);
             _machineGunData.bulletSpawn.GetComponent<AudioSource>().Play();
-            GameObject bulletObj = Instantiate(_machineGunData.bullet, _machineGunData.bulletSpawn.transform.position, Quaternion.Euler(new Vector3(0f, 0f, 0f))) as GameObject;
+            GameObject bulletObj = Instantiate(_machineGunData.bullet, _machineGunData.bulletSpawn.transform.position, Quaternion.identity) as GameObject;
             bulletObj.GetComponent<BulletBehaviour>()._bulletType = BulletBehaviour.bulletType.MachineGunBullet;
             bulletObj.GetComponent<Rigidbody>().AddForce(machinegunAngle * _machineGunData.bulletSpawn.transform.forward * 2000f);
-            Object.Destroy(bulletObj, 3f);
+            Destroy(bulletObj, 3f);
         }
     }
     // Use this for initialization
@@ -641,9 +641,9 @@ public class RallyGameManager : MonoBehaviour {
                     Rocket.GetComponent<AudioSource>().rolloffMode = AudioRolloffMode.Linear;
                     Rocket.GetComponent<AudioSource>().Play();
                     Rocket.GetComponent<MissileBehaviour>()._missileType = MissileBehaviour.MissileType.BikeMissile;
-                    GameObject prefab = Instantiate(Rocket, new Vector3(_machineGunData.missileSpawn.transform.position.x, _machineGunData.missileSpawn.transform.position.y + 0.3f, _machineGunData.missileSpawn.transform.position.z), _machineGunData.missileSpawn.transform.rotation * Quaternion.Euler(new Vector3(-15f, 0, 0))) as GameObject;
+                    GameObject rocketObj = Instantiate(Rocket, new Vector3(_machineGunData.missileSpawn.transform.position.x, _machineGunData.missileSpawn.transform.position.y + 0.3f, _machineGunData.missileSpawn.transform.position.z), _machineGunData.missileSpawn.transform.rotation * Quaternion.Euler(new Vector3(-15f, 0, 0))) as GameObject;
                     spreadAngle = Quaternion.AngleAxis(15f, -_machineGunData.missileSpawn.transform.right);
-                    prefab.GetComponent<Rigidbody>().AddForce(spreadAngle * _machineGunData.missileSpawn.transform.forward * 2000f, ForceMode.Acceleration);
+                    rocketObj.GetComponent<Rigidbody>().AddForce(spreadAngle * _machineGunData.missileSpawn.transform.forward * 2000f, ForceMode.Acceleration);
                 }
                 break;
             case "machineGunShootingPressed":
