@@ -123,14 +123,14 @@ public class Menu : MonoBehaviour {
 
                    nums.Add(RandName);
 
-                   int RandCouuntry = 0;
+                   int RandCountry = 0;
                    if(RandName>4)
                    {
-                       RandCouuntry = 1;
+                       RandCountry = 1;
                    }
                    else
                    {
-                       RandCouuntry = 0;
+                       RandCountry = 0;
                    }
 
 
@@ -146,7 +146,7 @@ public class Menu : MonoBehaviour {
                    _startingGrid.playersNames[i].text = _startingGrid.playerNames[RandName];
                    _startingGrid.numbers[i].text = (i+1).ToString();
                    _startingGrid.cities[i].text = _startingGrid.playerCities[RandName];
-                   _startingGrid.Countries[i].text = _startingGrid.countries[RandCouuntry];
+                   _startingGrid.Countries[i].text = _startingGrid.countries[RandCountry];
 
 
                    while (RandName == OpNo || nums2.Contains(RandName) ||RandName>OpNo)
@@ -695,7 +695,7 @@ if (levelNo > 1)
                  {
                      QuitPanel.SetActive(false);
                      AdsManager.Instance.DestroyNativeLargeTopRight();
-                     SHowGui(); 
+                     ShowGui(); 
                  }
                  break;
                  case "more":
@@ -1307,7 +1307,7 @@ if (levelNo > 1)
    {
    }
 
-   void SHowGui()
+   void ShowGui()
    {
    }
 
